@@ -1,0 +1,43 @@
+#region
+
+
+#endregion
+
+namespace GoogleMobileAds.Api
+{
+    /// <summary>
+    ///     An enumeration of banner positions.
+    /// </summary>
+    public enum AdPosition
+    {
+        /// <summary>
+        ///     Positions the banner ad at the top of the screen.
+        /// </summary>
+        Top,
+
+        /// <summary>
+        ///     Positions the banner ad at the bottom of the screen.
+        /// </summary>
+        Bottom,
+
+        /// <summary>
+        ///     Positions the banner ad at the top left of the screen.
+        /// </summary>
+        TopLeft,
+
+        /// <summary>
+        ///     Positions the banner ad at the top right of the screen.
+        /// </summary>
+        TopRight,
+
+        /// <summary>
+        ///     Positions the banner ad at the bottom left of the screen.
+        /// </summary>
+        BottomLeft,
+
+        /// <summary>
+        ///     Positions the banner ad at the bottom right of the screen.
+        /// </summary>
+        BottomRight
+    }
+}

@@ -1,0 +1,14 @@
+#region
+
+
+#endregion
+
+namespace GoogleMobileAds.Api
+{
+    /// <summary>
+    ///     Passed to the ad clients; nothing in the program creates one.
+    /// </summary>
+    public class AdRequest
+    {
+    }
+}

@@ -13,7 +13,7 @@ namespace UnityEngine
     public class WaitForSeconds
     {
         internal float seconds;
-        public WaitForSeconds(float seconds) { this.seconds = seconds; }
+        public WaitForSeconds(float seconds) => this.seconds = seconds;
     }
 
     public static class Engine
@@ -35,7 +35,7 @@ namespace UnityEngine
             public int wake;
         }
 
-        public static int stepsFor(float seconds) { return (int)Math.Round(seconds / step); }
+        public static int stepsFor(float seconds) => (int)Math.Round(seconds / step);
 
         // Runs to the first yield at once.
         internal static void run(MonoBehaviour owner, IEnumerator body)
@@ -48,22 +48,16 @@ namespace UnityEngine
         {
             if (!r.body.MoveNext())
                 return false;
-            var wait = r.body.Current as WaitForSeconds;
-            r.wake = steps + (wait == null ? 1 : stepsFor(wait.seconds));
+            r.wake = steps + (r.body.Current is WaitForSeconds wait ? stepsFor(wait.seconds) : 1);
             return true;
         }
 
         // Messages may be private, as in Unity.
-        static void send(MonoBehaviour m, string message, params object[] args)
-        {
-            var method = m.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            if (method != null)
-                method.Invoke(m, BindingFlags.DoNotWrapExceptions, null, args, null);
-        }
-        static List<T> live<T>() where T : Behaviour
-        {
-            return objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).Where(c => c.enabled).ToList();
-        }
+        static void send(MonoBehaviour m, string message, params object[] args) =>
+            m.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                ?.Invoke(m, BindingFlags.DoNotWrapExceptions, null, args, null);
+        static List<T> live<T>() where T : Behaviour =>
+            objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).Where(c => c.enabled).ToList();
 
         public static void Tick()
         {
@@ -72,16 +66,14 @@ namespace UnityEngine
                 m.started = true;
                 send(m, "Start");
             }
-            foreach (var m in live<MonoBehaviour>())
-                if (m)
-                    send(m, "FixedUpdate");
+            foreach (var m in live<MonoBehaviour>().Where(m => m))
+                send(m, "FixedUpdate");
             var boxes = live<Collider2D>();
             var now = new HashSet<(Collider2D, Collider2D)>();
             foreach (var a in boxes)
-                foreach (var b in boxes)
-                    if (a != b && a.overlaps(b) && now.Add((a, b)) && !touching.Contains((a, b)))
-                        foreach (var m in a.gameObject.components.OfType<MonoBehaviour>().ToList())
-                            send(m, "OnTriggerEnter2D", b);
+                foreach (var b in boxes.Where(b => b != a && a.overlaps(b) && now.Add((a, b)) && !touching.Contains((a, b))))
+                    foreach (var m in a.gameObject.components.OfType<MonoBehaviour>().ToList())
+                        send(m, "OnTriggerEnter2D", b);
             touching = now;
             steps++;
             foreach (var r in routines.ToList())

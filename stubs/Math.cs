@@ -1,7 +1,6 @@
 // Stand-in for Unity's math, view, input and raycast: vectors, Mathf, Screen, an orthographic
 // Camera (size 5), touches and keys that the host sets, and Physics.Raycast against BoxColliders.
 using System.Collections.Generic;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -9,33 +8,32 @@ namespace UnityEngine
     {
         public float x, y;
         public Vector2(float x, float y) { this.x = x; this.y = y; }
-        public static Vector2 zero { get { return new Vector2(0, 0); } }
-        public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
-        public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
+        public static Vector2 zero => new Vector2(0, 0);
+        public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
+        public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
     }
 
     public struct Vector3
     {
         public float x, y, z;
         public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-        public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
-        public static Vector3 one { get { return new Vector3(1, 1, 1); } }
-        public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
-        public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
-        public static Vector3 operator *(Vector3 a, float f) { return new Vector3(a.x * f, a.y * f, a.z * f); }
-        public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "({0:0.###}, {1:0.###}, {2:0.###})", x, y, z); }
+        public static Vector3 zero => new Vector3(0, 0, 0);
+        public static Vector3 one => new Vector3(1, 1, 1);
+        public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
+        public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
+        public static Vector3 operator *(Vector3 a, float f) => new Vector3(a.x * f, a.y * f, a.z * f);
+        public override string ToString() => $"({x:0.###}, {y:0.###}, {z:0.###})";
     }
 
     public static class Mathf
     {
         public const float Infinity = float.PositiveInfinity;
-        public static float Abs(float f) { return System.Math.Abs(f); }
+        public static float Abs(float f) => System.Math.Abs(f);
     }
 
     public struct Ray
     {
         public Vector3 origin, direction;
-        public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction; }
     }
 
     public struct RaycastHit
@@ -51,37 +49,28 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float orthographicSize = 5;
-        public static Camera main
-        {
-            get
-            {
-                var g = GameObject.FindGameObjectWithTag("MainCamera");
-                return g ? g.GetComponent<Camera>() : null;
-            }
-        }
+        public static Camera main => GameObject.FindGameObjectWithTag("MainCamera")?.GetComponent<Camera>();
+
         public Vector3 ViewportToWorldPoint(Vector3 v)
         {
             var p = transform.position;
-            var aspect = (float)Screen.width / Screen.height;
-            return new Vector3(p.x + (v.x - 0.5f) * 2 * orthographicSize * aspect, p.y + (v.y - 0.5f) * 2 * orthographicSize, v.z);
+            var height = 2 * orthographicSize;
+            return new Vector3(p.x + (v.x - 0.5f) * height * Screen.width / Screen.height, p.y + (v.y - 0.5f) * height, v.z);
         }
-        public Ray ScreenPointToRay(Vector3 point)
-        {
-            return new Ray(ViewportToWorldPoint(new Vector3(point.x / Screen.width, point.y / Screen.height, 0)), new Vector3(0, 0, 1));
-        }
+        public Ray ScreenPointToRay(Vector3 point) =>
+            new Ray { origin = ViewportToWorldPoint(new Vector3(point.x / Screen.width, point.y / Screen.height, 0)), direction = new Vector3(0, 0, 1) };
     }
 
     public struct LayerMask
     {
         int value;
         static Dictionary<string, int> layers = new Dictionary<string, int>();
-        public static implicit operator LayerMask(int value) { return new LayerMask { value = value }; }
-        public static implicit operator int(LayerMask mask) { return mask.value; }
+        public static implicit operator LayerMask(int value) => new LayerMask { value = value };
+        public static implicit operator int(LayerMask mask) => mask.value;
         // Names are numbered from 8 on, in the order they are first asked for.
         public static int NameToLayer(string name)
         {
-            if (!layers.ContainsKey(name))
-                layers[name] = 8 + layers.Count;
+            layers.TryAdd(name, 8 + layers.Count);
             return layers[name];
         }
     }
@@ -126,8 +115,8 @@ namespace UnityEngine
     {
         public static Touch[] touches = new Touch[0];
         public static List<KeyCode> keys = new List<KeyCode>();
-        public static int touchCount { get { return touches.Length; } }
-        public static Touch GetTouch(int index) { return touches[index]; }
-        public static bool GetKeyDown(KeyCode key) { return keys.Contains(key); }
+        public static int touchCount => touches.Length;
+        public static Touch GetTouch(int index) => touches[index];
+        public static bool GetKeyDown(KeyCode key) => keys.Contains(key);
     }
 }

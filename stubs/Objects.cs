@@ -10,19 +10,18 @@ namespace UnityEngine
     {
         string own_name;
         internal bool destroyed;
-        public virtual string name { get { return own_name; } set { own_name = value; } }
-
-        public static implicit operator bool(Object o) { return o != null && !o.destroyed; }
+        public virtual string name { get => own_name; set => own_name = value; }
+        public static implicit operator bool(Object o) => o != null && !o.destroyed;
 
         public static void Destroy(Object o)
         {
-            var go = o as GameObject;
-            if (go == null)
+            if (o is Component c)
             {
-                o.destroyed = true;
-                ((Component)o).gameObject.components.Remove((Component)o);
+                c.destroyed = true;
+                c.gameObject.components.Remove(c);
                 return;
             }
+            var go = (GameObject)o;
             go.transform.parent = null;
             go.kill();
         }
@@ -30,9 +29,7 @@ namespace UnityEngine
         // A deep copy: the object, its children and their components.
         public static GameObject Instantiate(GameObject original)
         {
-            var copy = new GameObject(original.name);
-            copy.tag = original.tag;
-            copy.layer = original.layer;
+            var copy = new GameObject(original.name) { tag = original.tag, layer = original.layer };
             copy.SetActive(original.activeSelf);
             Transform from = original.transform, to = copy.transform;
             to.localPosition = from.localPosition;
@@ -60,25 +57,20 @@ namespace UnityEngine
             Engine.objects.Add(this);
         }
 
-        public Transform transform { get { return (Transform)components[0]; } }
-        public GameObject gameObject { get { return this; } }
-        public bool activeSelf { get { return active; } }
-        public bool activeInHierarchy { get { return active && (!transform.parent || transform.parent.gameObject.activeInHierarchy); } }
-        public void SetActive(bool value) { active = value; }
+        public Transform transform => (Transform)components[0];
+        public GameObject gameObject => this;
+        public bool activeSelf => active;
+        public bool activeInHierarchy => active && (!transform.parent || transform.parent.gameObject.activeInHierarchy);
+        public void SetActive(bool value) => active = value;
+        public T AddComponent<T>() where T : Component, new() => (T)add(new T());
+        public T GetComponent<T>() where T : Component => components.OfType<T>().FirstOrDefault();
 
-        public T AddComponent<T>() where T : Component, new()
-        {
-            var c = new T();
-            add(c);
-            return c;
-        }
-        internal void add(Component c)
+        internal Component add(Component c)
         {
             c.gameObject = this;
             components.Add(c);
+            return c;
         }
-        public T GetComponent<T>() where T : Component { return components.OfType<T>().FirstOrDefault(); }
-
         internal void kill()
         {
             destroyed = true;
@@ -93,28 +85,26 @@ namespace UnityEngine
         public static GameObject Find(string path)
         {
             var parts = path.Split('/', 2);
-            foreach (var g in Engine.objects)
+            foreach (var g in Engine.objects.Where(g => !g.transform.parent && g.name == parts[0]))
             {
-                if (g.transform.parent || g.name != parts[0])
-                    continue;
                 var t = parts.Length == 1 ? g.transform : g.transform.Find(parts[1]);
                 if (t && t.gameObject.activeInHierarchy)
                     return t.gameObject;
             }
             return null;
         }
-        public static GameObject FindWithTag(string tag) { return Engine.objects.FirstOrDefault(g => g.tag == tag && g.activeInHierarchy); }
-        public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
+        public static GameObject FindWithTag(string tag) => Engine.objects.FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
+        public static GameObject FindGameObjectWithTag(string tag) => FindWithTag(tag);
     }
 
     public class Component : Object
     {
         public GameObject gameObject;
-        public Transform transform { get { return gameObject.transform; } }
+        public Transform transform => gameObject.transform;
         // A component's name is its object's name.
-        public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
-        public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
-        internal Component copy() { return (Component)MemberwiseClone(); }
+        public override string name { get => gameObject.name; set => gameObject.name = value; }
+        public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
+        internal Component copy() => (Component)MemberwiseClone();
     }
 
     public class Behaviour : Component
@@ -125,8 +115,8 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         internal bool started;
-        public void StartCoroutine(IEnumerator routine) { Engine.run(this, routine); }
-        public static void print(object message) { Debug.Log(message); }
+        public void StartCoroutine(IEnumerator routine) => Engine.run(this, routine);
+        public static void print(object message) => Debug.Log(message);
     }
 
     public class Transform : Component
@@ -137,20 +127,18 @@ namespace UnityEngine
 
         public Transform parent
         {
-            get { return up; }
+            get => up;
             set
             {
-                if (up != null)
-                    up.children.Remove(this);
+                up?.children.Remove(this);
                 up = value;
-                if (value != null)
-                    value.children.Add(this);
+                up?.children.Add(this);
             }
         }
         public Vector3 position
         {
-            get { return up ? up.position + localPosition : localPosition; }
-            set { localPosition = up ? value - up.position : value; }
+            get => up ? up.position + localPosition : localPosition;
+            set => localPosition = up ? value - up.position : value;
         }
 
         // Finds inactive children too.
@@ -158,16 +146,12 @@ namespace UnityEngine
         {
             var t = this;
             foreach (var part in path.Split('/'))
-            {
-                t = t.children.FirstOrDefault(c => c.name == part);
-                if (t == null)
-                    return null;
-            }
+                t = t?.children.FirstOrDefault(c => c.name == part);
             return t;
         }
-        public Transform FindChild(string path) { return Find(path); }
-        public Transform GetChild(int index) { return children[index]; }
-        public int childCount { get { return children.Count; } }
-        public void Translate(float x, float y, float z) { localPosition = localPosition + new Vector3(x, y, z); }
+        public Transform FindChild(string path) => Find(path);
+        public Transform GetChild(int index) => children[index];
+        public int childCount => children.Count;
+        public void Translate(float x, float y, float z) => localPosition = localPosition + new Vector3(x, y, z);
     }
 }

@@ -13,27 +13,11 @@ namespace UnityEngine
         const string file = "PlayerPrefs.txt";
         static Dictionary<string, int> prefs;
 
-        static Dictionary<string, int> all
-        {
-            get
-            {
-                if (prefs == null)
-                {
-                    prefs = new Dictionary<string, int>();
-                    if (File.Exists(file))
-                        foreach (var line in File.ReadAllLines(file))
-                            prefs[line.Split('=')[0]] = int.Parse(line.Split('=')[1]);
-                }
-                return prefs;
-            }
-        }
-        static void save() { File.WriteAllLines(file, all.Select(p => p.Key + "=" + p.Value)); }
+        static Dictionary<string, int> all => prefs ??= !File.Exists(file) ? new Dictionary<string, int>()
+            : File.ReadAllLines(file).Select(line => line.Split('=')).ToDictionary(kv => kv[0], kv => int.Parse(kv[1]));
+        static void save() => File.WriteAllLines(file, all.Select(p => p.Key + "=" + p.Value));
 
-        public static int GetInt(string key, int defaultValue = 0)
-        {
-            int value;
-            return all.TryGetValue(key, out value) ? value : defaultValue;
-        }
+        public static int GetInt(string key, int defaultValue = 0) => all.GetValueOrDefault(key, defaultValue);
         public static void SetInt(string key, int value)
         {
             all[key] = value;
@@ -50,26 +34,22 @@ namespace UnityEngine
 
     public static class Application
     {
-        public static string streamingAssetsPath { get { return Path.Combine(Environment.CurrentDirectory, "StreamingAssets"); } }
-        public static SystemLanguage systemLanguage
-        {
-            get { return (Environment.GetEnvironmentVariable("LANG") ?? "").StartsWith("zh") ? SystemLanguage.Chinese : SystemLanguage.English; }
-        }
-        public static void OpenURL(string url) { Console.WriteLine("open url " + url); }
+        public static string streamingAssetsPath => Path.Combine(Environment.CurrentDirectory, "StreamingAssets");
+        public static SystemLanguage systemLanguage =>
+            (Environment.GetEnvironmentVariable("LANG") ?? "").StartsWith("zh") ? SystemLanguage.Chinese : SystemLanguage.English;
+        public static void OpenURL(string url) => Console.WriteLine("open url " + url);
     }
 
     public static class Debug
     {
-        public static void Log(object message) { Console.WriteLine(message); }
+        public static void Log(object message) => Console.WriteLine(message);
     }
 
     public class AudioClip : Object
     {
         public float length;
-        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
-        {
-            return new AudioClip { name = name, length = (float)lengthSamples / frequency };
-        }
+        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream) =>
+            new AudioClip { name = name, length = (float)lengthSamples / frequency };
     }
 
     // Plays nothing: prints the clip, and is playing until the clip's length has passed.
@@ -78,7 +58,7 @@ namespace UnityEngine
         public float volume = 1;
         public AudioClip clip;
         int until;
-        public bool isPlaying { get { return Engine.steps < until; } }
+        public bool isPlaying => Engine.steps < until;
         public void Play()
         {
             until = Engine.steps + Engine.stepsFor(clip.length);
@@ -103,7 +83,7 @@ namespace UnityEngine
         public float gravityScale = 1;
     }
 
-    // A unit box, scaled by the object's localScale; Engine.Tick sends OnTriggerEnter2D when two begin to overlap.
+    // A unit box scaled by the object's localScale; Engine.Tick sends OnTriggerEnter2D when two begin to overlap.
     public class Collider2D : Behaviour
     {
         internal bool overlaps(Collider2D other)
@@ -132,7 +112,7 @@ namespace UnityEngine.UI
 
 namespace UnityEngine.SceneManagement
 {
-    // Loads at the end of the step, with the builder the host registered in Engine.scenes.
+    // Loads at the end of the step, with the builder that the host registered in Engine.scenes.
     public static class SceneManager
     {
         public static void LoadScene(int sceneBuildIndex)

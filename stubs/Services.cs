@@ -15,7 +15,7 @@ namespace UnityEngine.Advertisements
     public static class Advertisement
     {
         public static bool ready;
-        public static bool IsReady() { return ready; }
+        public static bool IsReady() => ready;
         public static void Show(string placementId, ShowOptions options)
         {
             var result = ready ? ShowResult.Finished : ShowResult.Failed;
@@ -29,14 +29,12 @@ namespace UnityEngine
 {
     public static class Social
     {
-        public static void ShowLeaderboardUI() { Console.WriteLine("leaderboard shown"); }
+        public static void ShowLeaderboardUI() => Console.WriteLine("leaderboard shown");
     }
 }
 
 public static class SharePluginiOS
 {
-    public static void share(int type, string text, string imagePath, string url)
-    {
+    public static void share(int type, string text, string imagePath, string url) =>
         Console.WriteLine("share " + type + ": " + text + " | " + imagePath + " | " + url);
-    }
 }

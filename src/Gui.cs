@@ -52,9 +52,9 @@ public class Gui: MonoBehaviour
         var ss="“蠢蠢纸片大冒险”也没阻止你前来送死么？\n（这句话怎么这么熟）既然你这么有信心，\n好吧！蠢蠢决定跟你疯下去，跟你来一炮\n不是冒险的冒险。。。";
         var len = ss.Length;
         Debug.Log ("startStr len="+len);
-        // Reveals two characters per step, 0.2 s apart. For example, a 60-character string takes
-        // 30 steps, about 6 s, before the title pops in.
-        for(var i=0;i<len;i+=2){
+        // Reveals two characters per step, 0.2 s apart, up to the whole string. For example, a
+        // 60-character string takes 31 steps, about 6.2 s, before the title pops in.
+        for(var i=0;i<=len;i+=2){
             start_text.text=ss.Substring(0,i);
             Sound.instance.soundAt(24,0.5f,0);
             yield return new WaitForSeconds(0.2f);

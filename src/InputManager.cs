@@ -45,7 +45,7 @@ public class InputManager : MonoBehaviour {
 		Debug.Log ("xBound="+lBound);
 		isIphone5=false;
 		isIpod=false;
-		isIphone5=false;
+		isIpad=false;
 
 
 		print ("screen_w="+screen_width+",screen_h="+screen_height);

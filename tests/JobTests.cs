@@ -17,9 +17,9 @@ public class JobTests
         Gui.instance.showStart();
         Assert.Equal(1, PlayerPrefs.GetInt("help"));
         Assert.NotNull(obj("bt_l0"));
-        wait(1);
-        Assert.StartsWith("“蠢蠢纸片", text("Canvas/help/info/text"));
-        wait(9);
+        wait(8);
+        Assert.EndsWith("不是冒险的冒险。。。", text("Canvas/help/info/text"));
+        wait(2);
         Assert.Equal(1, at("Canvas/help/info/title").transform.localScale.y);
         wait(1);
         Assert.Null(GameObject.Find("Canvas/help/info"));
@@ -216,6 +216,10 @@ public class JobTests
         Assert.Equal(new Vector3(0, -53, 0), place("Canvas/playing/bts"));
         fresh(1024, 768);
         Assert.Equal(new Vector3(0, -107, 0), place("Canvas/playing/bts"));
+        (Screen.width, Screen.height) = (1136, 640);
+        click("Canvas/start1");
+        Engine.Tick();
+        Assert.Equal(Vector3.zero, place("Canvas/playing/bts"));
     }
 
     [Fact]

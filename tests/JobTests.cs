@@ -66,6 +66,9 @@ public class JobTests
         Assert.Equal("重新对话", text("Canvas/end/reStart/Text"));
         Assert.Equal(Vector3.zero, at("Canvas/end/rate").transform.localPosition);
         Assert.False(at("Canvas/end/share").activeSelf);
+        Advertisement.ready = true;
+        Gui.instance.showEndInfo();
+        Assert.True(at("Canvas/end/ad").activeSelf);
         click("Canvas/end/redo");
         wait(2);
         Assert.Equal(0, place("Canvas/end").x);
@@ -92,7 +95,6 @@ public class JobTests
         level(2);
         Advertisement.ready = true;
         Gui.instance.showEndInfo();
-        Assert.True(at("Canvas/end/ad").activeSelf);
         wait(2.02f);
         click("Canvas/end/ad");
         Assert.False(at("Canvas/end/ad").activeSelf);

@@ -71,9 +71,10 @@ namespace UnityEngine
             var boxes = live<Collider2D>();
             var now = new HashSet<(Collider2D, Collider2D)>();
             foreach (var a in boxes)
-                foreach (var b in boxes.Where(b => b != a && a.overlaps(b) && now.Add((a, b)) && !touching.Contains((a, b))))
-                    foreach (var m in a.gameObject.components.OfType<MonoBehaviour>().ToList())
-                        send(m, "OnTriggerEnter2D", b);
+                foreach (var b in boxes.Where(b => b != a && a.overlaps(b)))
+                    if (now.Add((a, b)) && !touching.Contains((a, b)))
+                        foreach (var m in a.gameObject.components.OfType<MonoBehaviour>().ToList())
+                            send(m, "OnTriggerEnter2D", b);
             touching = now;
             steps++;
             foreach (var r in routines.ToList())

@@ -98,12 +98,12 @@ public class Gui: MonoBehaviour
         endObj.transform.DOLocalMoveX(0,2f).SetEase(Ease.OutElastic);
         // This lock matches the 2 s slide-in, so taps during the tween are ignored.
         InputManager.lockScreen(2f);
-        var gs_bt = endObj.transform.FindChild("gameCenter");
+        var gameCenter_bt = endObj.transform.FindChild("gameCenter");
         var rate_bt = endObj.transform.FindChild("rate");
         var share_bt = endObj.transform.FindChild("share");
         // Rate is centred because the Game Center and share buttons are hidden.
         rate_bt.localPosition=new Vector2(0,0);
-        gs_bt.gameObject.SetActive(false);
+        gameCenter_bt.gameObject.SetActive(false);
         share_bt.gameObject.SetActive(false);
 
     }

@@ -17,13 +17,13 @@ public class InputManager : MonoBehaviour {
 	public static int screen_width,screen_height;
 	private bool moved;
 	private bool dirChange;
-	private static GameObject inPut_obj;
+	private static GameObject input_obj;
 	private float deltaPt_pre;
 	private Ray ray;
 	private RaycastHit hit;
 	private Transform clickObj;
-	private int touch_a;
-	private static LayerMask raycase_layer=-1;
+	private int touch_num_pre;
+	private static LayerMask raycast_layer=-1;
 	public static bool isLock=false;
 
 	[HideInInspector]
@@ -35,7 +35,7 @@ public class InputManager : MonoBehaviour {
 
 	void Start () {
 		instance=this;
-		inPut_obj = gameObject;
+		input_obj = gameObject;
 		screen_width=Screen.width;
 		screen_height =Screen.height;
 		// World coordinates of the screen's bottom-left corner.
@@ -51,11 +51,11 @@ public class InputManager : MonoBehaviour {
 		print ("screen_w="+screen_width+",screen_h="+screen_height);
 		// Width/height buckets: 16:9 (1.78) counts as "iphone5", 4:3 (1.33) as "ipad", and 3:2
 		// (1.5) as "ipod".
-		var screen = (float)screen_width/(float)screen_height;
-		if (screen > 1.7f) {
+		var aspect = (float)screen_width/screen_height;
+		if (aspect > 1.7f) {
 			isIphone5=true;
 			print ("is iphone5:");
-		}else if(screen<1.4f){
+		}else if(aspect<1.4f){
 			isIpad = true;
 			print("is ipad");
 		}else{
@@ -79,10 +79,10 @@ public class InputManager : MonoBehaviour {
 		int num = Input.touchCount;
 		if(num==1){
 			var touch = Input.touches[num-1]; 
-			// touch_a holds last step's touch count, so onClick fires once per touch-down, not
+			// touch_num_pre holds last step's touch count, so onClick fires once per touch-down, not
 			// every step while the finger is held.
-			if(num!=touch_a){
-				touch_a=num;
+			if(num!=touch_num_pre){
+				touch_num_pre=num;
 				start_pt=touch.position;
 				ray = Camera.main.ScreenPointToRay(start_pt);
 				// Uses a 3D raycast and only hits colliders on the "touch" layer.
@@ -91,8 +91,8 @@ public class InputManager : MonoBehaviour {
 					onClick(clickObj.gameObject);
 				}
 			}
-		}else if(touch_a>=1){
-			touch_a=0;
+		}else if(touch_num_pre>=1){
+			touch_num_pre=0;
 			moved=false;
 			deltaPt_pre=0;
 			clickObj=null;
@@ -195,11 +195,11 @@ public class InputManager : MonoBehaviour {
 			break;
 
 		case "bt_l3":
-			var bt_text_l0 = obj.transform.GetComponent<TextMesh>();
+			var bt_text_l3 = obj.transform.GetComponent<TextMesh>();
 			// The label toggle also toggles the wood collider. The smile hint plays only once,
 			// tracked by "tap_l3".
-			if(bt_text_l0.text=="别点我"){
-				bt_text_l0.text="我是一只\n好草泥马";
+			if(bt_text_l3.text=="别点我"){
+				bt_text_l3.text="我是一只\n好草泥马";
 				Game.instance.player.getLevelObj("wood").GetComponent<BoxCollider2D>().enabled=true;
 				Game.delay_do(()=>{
 					if(PlayerPrefs.GetInt("tap_l3",0)==0){
@@ -208,7 +208,7 @@ public class InputManager : MonoBehaviour {
 					}
 				},1);
 			}else{
-				bt_text_l0.text="别点我";
+				bt_text_l3.text="别点我";
 				Game.instance.player.getLevelObj("wood").GetComponent<BoxCollider2D>().enabled=false;
 			}
 			break;

@@ -22,16 +22,16 @@ public class Sound : MonoBehaviour {
 
     public void soundAt(int index, float vol = 0.5f, int sourceIndex = 0, bool reStart = true)
     {
-        AudioSource audios = auSources[sourceIndex];
+        AudioSource source = auSources[sourceIndex];
         // If reStart is false, a source that is still playing keeps its current clip and the call
         // does nothing.
-        if (!reStart && audios.isPlaying)
+        if (!reStart && source.isPlaying)
         {
             return;
         }
-        audios.volume = vol;
-        audios.clip = sounds[index];
-        audios.Play();
+        source.volume = vol;
+        source.clip = sounds[index];
+        source.Play();
     }
   
 }

@@ -102,7 +102,7 @@ public class Gui: MonoBehaviour
         var rate_bt = endObj.transform.FindChild("rate");
         var share_bt = endObj.transform.FindChild("share");
         // Rate is centred because the Game Center and share buttons are hidden.
-        rate_bt.localPosition=new Vector2(0,0);
+        rate_bt.localPosition=Vector2.zero;
         gameCenter_bt.gameObject.SetActive(false);
         share_bt.gameObject.SetActive(false);
 
@@ -159,13 +159,12 @@ public class Gui: MonoBehaviour
         if(Game.lau==SystemLanguage.Chinese){
             return("#蠢蠢穿越大冒险#，一个节操碎地无下限低Low游戏！");
         }
-        return ("Help!The game is hang Dad,Who can help me:"+Gui.instance.getAppUrl_str());
+        return ("Help!The game is hang Dad,Who can help me:"+getAppUrl_str());
     }
 
     public void buttonDown(Transform button){
-        Vector3 s = button.transform.localScale;
         // Scaling compounds per call: two presses give 0.64 of the size. Nothing here restores it.
-        button.transform.localScale = s * 0.8f;
+        button.localScale *= 0.8f;
     }
 
 

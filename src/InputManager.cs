@@ -112,7 +112,7 @@ public class InputManager : MonoBehaviour {
 				getTouch();
 			
 		    if (Game.instance.test && Input.GetKeyDown (KeyCode.T)) {
-				InputManager.lockScreen (1);
+				lockScreen (1);
 				SceneManager.LoadScene (0);
 				Debug.Log ("press T");
 			}
@@ -139,8 +139,7 @@ public class InputManager : MonoBehaviour {
 					var g0 = Game.instance.player.getLevelObj("g0").transform;
 					var g1 = Game.instance.player.getLevelObj("g1").transform;
 					var water = Game.instance.player.getLevelObj ("water").transform;
-					var deltaPoint = Input.GetTouch(0).deltaPosition;
-					var dx = deltaPoint.x;
+					var dx = Input.GetTouch(0).deltaPosition.x;
 					// Deltas under 2 pixels are ignored as jitter.
 					if(Mathf.Abs(dx)>=2){
 						// Stretches the water across the gap. scale_x × scale_y stays at 6.7/2.6 ≈
@@ -174,7 +173,7 @@ public class InputManager : MonoBehaviour {
 		case "tipBc":
 			var time = 1f;
 			obj.transform.DOLocalMoveY(1200,time).OnComplete(()=>{
-				Destroy(obj.gameObject);
+				Destroy(obj);
 			});
 			lockScreen(time);
 			break;
@@ -356,8 +355,7 @@ public class InputManager : MonoBehaviour {
 		case "2":
 		case "0":
 			// The object names "0" to "2" double as indexes into toGamePage.
-			int idx = int.Parse(obj.name);
-			Gui.instance.toGamePage(idx);
+			Gui.instance.toGamePage(int.Parse(obj.name));
 
 			lockScreen(1);
 			break;

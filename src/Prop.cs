@@ -37,7 +37,7 @@ public class Prop : MonoBehaviour
                         // that tween completes.
                         this.transform.DOScale(Vector3.zero, 1).OnComplete(() =>
                         {
-                            Destroy(this.transform.gameObject);
+                            Destroy(gameObject);
                         });
                         Sound.instance.soundAt(9, 0.5f);
                         // Turning off the collider stops further water contacts from starting
@@ -90,6 +90,6 @@ public class Prop : MonoBehaviour
 
     void delay_do()
     {
-        Destroy(this.transform.gameObject);
+        Destroy(gameObject);
     }
 }

@@ -1,12 +1,7 @@
-#region
-
-
-#endregion
-
 namespace GoogleMobileAds.Api
 {
     /// <summary>
-    ///     Gender used to pass as a targеting information.
+    ///     Gender used to pass as a targeting information.
     /// </summary>
     public enum Gender
     {

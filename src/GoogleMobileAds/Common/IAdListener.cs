@@ -1,8 +1,3 @@
-#region
-
-
-#endregion
-
 namespace GoogleMobileAds.Common
 {
     // A listener for ad events generated from the native layer.
